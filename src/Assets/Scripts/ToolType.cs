@@ -1,0 +1,8 @@
+public enum ToolType
+{
+    HAND,
+    BASEBALL,
+    TONGS,
+    DEFUSE,
+    KNIFE
+}
