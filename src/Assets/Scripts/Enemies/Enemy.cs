@@ -69,7 +69,7 @@ public abstract class Enemy : MonoBehaviour
                     if(PlayerInputController.instance.currentToolTarget == null)
                     {
                         PlayerInputController.instance.currentToolTarget = transform;
-                        toolRelativeVector = transform.position - PlayerInputController.instance.mousePosition;
+                        toolRelativeVector = transform.position - (Vector3)PlayerInputController.instance.mousePosition;
                     }
                 }
                 if(PlayerInputController.instance.currentTool == ToolType.KNIFE)
