@@ -78,7 +78,7 @@ public class StageController : MonoBehaviour
     IEnumerator StageGameCoroutine()
     {
         stageState = StageState.GAME;
-        stageTime = 0f;
+        EnemySpawnController.instance.stageTime = 0f;
         EnemySpawnController.instance.spawnTutorial(stage);
 
         while (stageState != StageState.CLEAR)
@@ -87,7 +87,7 @@ public class StageController : MonoBehaviour
         }
 
         stageState = StageState.GAME;
-        stageTime = 0f;
+        EnemySpawnController.instance.stageTime = 0f;
         EnemySpawnController.instance.spawnStage(stage);
         
         while (stageState != StageState.CLEAR)
