@@ -9,9 +9,7 @@ using UnityEngine.UI;
 public class Scene
 {
     public StageController stageController;
-    public EnemySpawnController enemySpawnController;
     public PlayerInputController playerInputController;
-    public GameObject hotGF;
     public Transform enemyContainer;
     readonly Dictionary<string, (GameObject button, Action onClick)> buttons = new Dictionary<string, (GameObject, Action)>();
 
@@ -25,16 +23,16 @@ public class Scene
 
         GameObject game = new GameObject("Game");
         StageController stage = scene.stageController = game.AddComponent<StageController>();
-        EnemySpawnController spawner = scene.enemySpawnController = game.AddComponent<EnemySpawnController>();
+        EnemySpawnController spawner = game.AddComponent<EnemySpawnController>();
         PlayerInputController input = scene.playerInputController = game.AddComponent<PlayerInputController>();
         game.AddComponent<AudioSource>();
         input.splash = new AudioClip { name = "splash" };
 
-        scene.hotGF = new GameObject("HotGF");
-        scene.hotGF.AddComponent<SpriteRenderer>().sprite = blank;
-        scene.hotGF.AddComponent<CircleCollider2D>().isTrigger = true;
-        scene.hotGF.AddComponent<HotGF>();
-        spawner.hotGF = scene.hotGF.transform;
+        GameObject hotGF = new GameObject("HotGF");
+        hotGF.AddComponent<SpriteRenderer>().sprite = blank;
+        hotGF.AddComponent<CircleCollider2D>().isTrigger = true;
+        hotGF.AddComponent<HotGF>();
+        spawner.hotGF = hotGF.transform;
         spawner.enemyContainer = scene.enemyContainer = new GameObject("Enemies").transform;
 
         Transform prefabs = new GameObject("Prefabs").transform;
