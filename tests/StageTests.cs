@@ -76,9 +76,7 @@ public class StageTests
     [Fact]
     public void AnEnemyReachingHerEndsTheStageWithItsStory()
     {
-        Scene scene = Play.load();
-        Play.key(KeyCode.F3);
-        scene.click("start");
+        Scene scene = Play.playStage(3);
 
         Play.until(() => scene.stageController.stageState == StageController.StageState.DEFEAT, 60f);
         Engine.Frame();
@@ -92,9 +90,7 @@ public class StageTests
     [Fact]
     public void RestartKeepsTheStageAndNewGameGoesBackToTheFirst()
     {
-        Scene scene = Play.load();
-        Play.key(KeyCode.F4);
-        scene.click("start");
+        Scene scene = Play.playStage(4);
         Play.until(() => scene.stageController.stageState == StageController.StageState.DEFEAT, 60f);
 
         Assert.True(scene.click("restart"));
