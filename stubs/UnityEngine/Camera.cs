@@ -8,7 +8,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
 
         /// <summary>The first camera made.</summary>
-        public static Camera main => Engine.active<Camera>().FirstOrDefault();
+        public static Camera main => Engine.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy);
 
         float aspect => (float)Screen.width / Screen.height;
 
