@@ -27,13 +27,14 @@ public static class Program
 
     static void run(Scene scene, string[] words)
     {
+        int repeats = 1;
         switch (words[0])
         {
             case "show":
                 show(scene);
                 break;
-            case "wait" when words.Length == 2:
-                frames((int)MathF.Round(number(words[1]) * 60f));
+            case "wait" when words.Length == 2 && number(words[1], out float seconds):
+                frames((int)MathF.Round(seconds * 60f));
                 break;
             case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key):
                 Input.PressKey(key);
@@ -43,10 +44,11 @@ public static class Program
                 if (!scene.click(words[1]))
                     Console.WriteLine("there is no " + words[1] + " button on screen");
                 break;
-            case "move" when words.Length >= 3:
-                for (int i = words.Length > 3 ? int.Parse(words[3]) : 1; i > 0 && !quit; i--)
+            case "move" when words.Length >= 3 && number(words[1], out float x) && number(words[2], out float y)
+                && (words.Length == 3 || int.TryParse(words[3], out repeats)):
+                for (int i = repeats; i > 0 && !quit; i--)
                 {
-                    Input.SetAxes(number(words[1]), number(words[2]));
+                    Input.SetAxes(x, y);
                     frames(1);
                 }
                 break;
@@ -55,11 +57,11 @@ public static class Program
                 Input.SetMouseButton(words[0] == "down");
                 frames(1);
                 break;
-            case "volume" when words.Length == 2:
-                PlayerPreferences.soundVolume = number(words[1]);
+            case "volume" when words.Length == 2 && number(words[1], out float volume):
+                PlayerPreferences.soundVolume = volume;
                 break;
-            case "sensitivity" when words.Length == 2:
-                PlayerPreferences.mouseSensitivity = number(words[1]);
+            case "sensitivity" when words.Length == 2 && number(words[1], out float sensitivity):
+                PlayerPreferences.mouseSensitivity = sensitivity;
                 break;
             default:
                 Console.WriteLine(commands);
@@ -67,7 +69,7 @@ public static class Program
         }
     }
 
-    static float number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+    static bool number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
     static void frames(int count)
     {

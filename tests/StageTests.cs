@@ -16,6 +16,17 @@ public class StageTests
     }
 
     [Fact]
+    public void TheExampleAnswersAnArgumentThatIsNoNumberWithItsCommands()
+    {
+        System.Console.SetIn(new System.IO.StringReader("wait x\nmove 1 1 x\nshow\n"));
+
+        string written = Play.output(Program.Main);
+
+        Assert.Equal(3, written.Split("commands:").Length - 1);
+        Assert.Contains("stage 1, state STORY", written);
+    }
+
+    [Fact]
     public void StartingAStageSendsItsTutorialEnemiesOneAtATime()
     {
         Scene scene = Play.load();
