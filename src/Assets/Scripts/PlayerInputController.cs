@@ -24,7 +24,7 @@ public class PlayerInputController : MonoBehaviour{
     public float sensitivityModifier;
     public bool toolIsEnabled;
     public GameObject mainMenu;
-    StageController.StageState previousStageStage;
+    StageController.StageState previousStageState;
     AudioSource audioSource;
     public AudioClip splash;
     void Awake()
@@ -42,8 +42,8 @@ public class PlayerInputController : MonoBehaviour{
     public void showMainMenu(bool showMenu)
     {
         if (showMenu)
-            previousStageStage = StageController.instance.stageState;
-        StageController.instance.stageState = showMenu ? StageController.StageState.PAUSE : previousStageStage;
+            previousStageState = StageController.instance.stageState;
+        StageController.instance.stageState = showMenu ? StageController.StageState.PAUSE : previousStageState;
         mainMenu.SetActive(showMenu);
         if (showMenu)
             changeCursorLockedState(false);
